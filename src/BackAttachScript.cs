@@ -67,7 +67,7 @@ public class BackAttachScript : MonoBehaviour
 	            gm.BlackScreen.gameObject.SetActive(true);
 	            // A zero-duration fade makes the overlay fully opaque at once.
 	            gm.BlackScreen.DOFade(1, 0);
-                StartCoroutine("LateBlackScreenOff",3f);
+                Invoke("LateBlackScreenOff", 3f);
                 gm.helpBtn.SetActive(true);
                 gm.GenericDialog.SetActive(true);
                 Debug.Log("RCC");

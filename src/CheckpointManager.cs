@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CheckpointManager : MonoBehaviour
+{
+    public GameObject[] checkpoints; // assign in inspector
+}
