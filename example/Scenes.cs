@@ -19,7 +19,6 @@ public static class Scenes
         selection.scrollRect = Make("LevelList", selection.levelSelection).AddComponent<ScrollSnapRect>();
         selection.levels = Enumerable.Range(1, 10).Select(i => Make("Level " + i, selection.scrollRect.gameObject)).ToArray();
         selection.locks = selection.levels.Select(level => { var lockImage = Make("lock", level); lockImage.AddComponent<Image>(); return lockImage; }).ToArray();
-        selection.lockSprite = new Sprite { name = "lock" };
         selection.multipleLockSprite = Enumerable.Range(1, 10).Select(i => new Sprite { name = "lock " + i }).ToArray();
         return selection;
     }
@@ -100,7 +99,7 @@ public static class Scenes
             lm.arrowLocationSpawn[s].arrows = Enumerable.Range(0, 4).Select(i => Posed("Arrow spawn " + i, level, s, i + 4)).ToArray();
             Make("Hitch", level).AddComponent<BackAttachScript>();
             var boat = Make("Boat", level);
-            boat.AddComponent<ShipMovement>().Ship = boat;
+            boat.AddComponent<ShipMovement>();
             Make("Bow", boat).AddComponent<ShipColliderScript>();
         }
         return new StageScene { gm = gm, lm = lm, sc = sc };
