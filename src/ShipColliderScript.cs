@@ -3,6 +3,7 @@ using UnityEngine;
 public class ShipColliderScript : MonoBehaviour {
 
    ShipMovement sm;
+   int contacts;
 
 	// Use this for initialization
 	void Start () {
@@ -15,16 +16,16 @@ public class ShipColliderScript : MonoBehaviour {
 		}
 
 /// <summary>
-/// Any trigger contact blocks forward motion. One exit clears it, even while another contact
-/// remains.
+/// Any trigger contact blocks forward motion until the last one is left.
 /// </summary>
 void OnTriggerEnter(Collider other)
 {
+   contacts++;
    sm.colliderP = true;
 }
 
 void OnTriggerExit(Collider other)
 {
-    sm.colliderP = false;
+    sm.colliderP = --contacts > 0;
 }
 }

@@ -32,7 +32,7 @@ public class ShipMovement : MonoBehaviour {
 	if(farward && left)
 	{
 	// Turning is per frame, not per second. At 60 fps, 0.05 gives 3 degrees per second.
-	transform.eulerAngles = new Vector3(0, transform.localEulerAngles.y - turnSpeed, 0);
+	transform.localEulerAngles = new Vector3(0, transform.localEulerAngles.y - turnSpeed, 0);
 	}
 	
 	if(farward && right)
@@ -43,7 +43,7 @@ public class ShipMovement : MonoBehaviour {
 	if(left && colliderP == t)
 	{		
 	
-	transform.eulerAngles = new Vector3(0, transform.localEulerAngles.y - turnSpeed, 0);
+	transform.localEulerAngles = new Vector3(0, transform.localEulerAngles.y - turnSpeed, 0);
 	}
 	
 	if(right && colliderP == t)
