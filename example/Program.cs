@@ -42,6 +42,7 @@ static class Program
                         if (Application.loadedLevelName == "LoadingScene")
                         {
                             stage = Scenes.Stage();
+                            Host.RunFrames(Host.FrameLength);
                         }
                         break;
                     case "back":
