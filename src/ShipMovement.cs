@@ -13,7 +13,6 @@ public class ShipMovement : MonoBehaviour {
 	public bool left = false;
 	public bool right = false;
 	public bool colliderP;
-	bool t = true;
 	SwitchVehicle sv;
 	
 	// Use this for initialization
@@ -40,13 +39,13 @@ public class ShipMovement : MonoBehaviour {
 	transform.localEulerAngles = new Vector3(0, transform.localEulerAngles.y + turnSpeed, 0);
 	}
 	
-	if(left && colliderP == t)
+	if(left && colliderP)
 	{		
 	
 	transform.localEulerAngles = new Vector3(0, transform.localEulerAngles.y - turnSpeed, 0);
 	}
 	
-	if(right && colliderP == t)
+	if(right && colliderP)
 	{		
 	
 	transform.localEulerAngles = new Vector3(0, transform.localEulerAngles.y + turnSpeed, 0);
