@@ -247,7 +247,7 @@ public class LevelManager : MonoBehaviour
         StartCoroutine(gm.genericDialogOnOff(5, 7, 12, gm.GenericDialog2, gm.GenericText2));
         StartCoroutine(animation(Farmar, "idle", 12f));
         StartCoroutine(animation(Dealer, "talk1", 12f));
-        StartCoroutine(gm.genericDialogOnOff(5, 8, 16, gm.GenericDialog2.gameObject, gm.GenericText2));
+        StartCoroutine(gm.genericDialogOnOff(5, 8, 16, gm.GenericDialog2, gm.GenericText2));
         StartCoroutine(animation(Dealer, "idle", 16f));
         StartCoroutine(gm.DialogOnOff(gm.GenericDialog2, false, 20f));
         // Hands control from vehicle 2 to vehicle 1 of stage 6 right away, while the cutscene
