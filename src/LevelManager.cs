@@ -220,14 +220,14 @@ public class LevelManager : MonoBehaviour
         });
     }
     /// <summary>
-    /// Moves and turns the dialog camera after time seconds, taking Time1 seconds to get there;
+    /// Moves and turns the dialog camera after time seconds, taking duration seconds to get there;
     /// zero snaps it.
     /// </summary>
-    public IEnumerator LateCameraChangeSetting(float x, float y, float z, float rx, float ry, float rz, float time, float Time1)
+    public IEnumerator LateCameraChangeSetting(float x, float y, float z, float rx, float ry, float rz, float time, float duration)
     {
         yield return new WaitForSeconds(time);
-        gm.DialogCamera.transform.DOMove(new Vector3(x, y, z), Time1, false);
-        gm.DialogCamera.transform.DORotate(new Vector3(rx, ry, rz), Time1);
+        gm.DialogCamera.transform.DOMove(new Vector3(x, y, z), duration, false);
+        gm.DialogCamera.transform.DORotate(new Vector3(rx, ry, rz), duration);
     }
     public void finalConvoLevel6()
     {
